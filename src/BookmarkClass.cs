@@ -205,6 +205,11 @@ namespace DorraVan
             return pWordApp;
         }
 
+        private List<PurchaseOrderDetailsStruct> getProductsList(string pOrderNo)
+        {
+            return SdlCache.PurchaseOrderDetails.FindAll(P => P.OrderNo == pOrderNo);
+        }
+
         private static decimal removeTax(decimal pTaxPercentage, decimal pAmountInc)
         {
             decimal lnewValue = pAmountInc - getTaxAmount(pTaxPercentage, pAmountInc);

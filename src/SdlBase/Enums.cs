@@ -1,0 +1,12 @@
+namespace SdlBase
+{
+    public static class Enums
+    {
+        public enum MeasurementTypes
+        {
+            Units,
+            Volume,
+            Weight
+        }
+    }
+}
