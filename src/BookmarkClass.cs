@@ -191,7 +191,7 @@ namespace DorraVan
 
                         pWordApp.Selection.InsertAfter(lTaxAmount.ToString(SdlCache.ActiveVenueCurrencySymbol + "##,###0.00"));
 
-                        decimal lAmount = lTotal + lTaxAmount + (pDeliveryAmount - pDiscountAmount);
+                        decimal lAmount = lTotal + lTaxAmount + (pDeliveryAmount - pDiscountAmount) - (pDeliveryTaxAmount - pDiscountTaxAmount);
 
                         for (int i = 0; i < 5; i++)
                             pWordApp.Selection.MoveRight(ref oUnits, ref oCount, ref oMove1);

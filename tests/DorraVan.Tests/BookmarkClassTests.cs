@@ -51,7 +51,7 @@ namespace DorraVan.Tests
             Assert.Equal(new[] { "Water", "24", "Units", money(230), money(30), money(200) }, mDetails2[1]);
             Assert.Equal(new[] { "Cream", "6", "Units", money(575), money(75), money(500) }, mDetails2[2]);
             Assert.Equal(10, mDetails2.Count);
-            Assert.Equal(new[] { money(700), money(50), money(-10), money(111), money(851) }, totals(mDetails2));
+            Assert.Equal(new[] { money(700), money(50), money(-10), money(111), money(845) }, totals(mDetails2));
         }
 
         [Fact]
@@ -78,7 +78,7 @@ namespace DorraVan.Tests
             Assert.Equal(new[] { "Water", "Water about", 2.5m.ToString(), money(0), money(100) }, mDetails[1]);
             Assert.Equal(new[] { money(134), money(50), money(-10), money(6), money(140) }, totals(mDetails));
             Assert.Equal(new[] { "Water", 2.5m.ToString(), "Units", money(100), money(0), money(100) }, mDetails2[1]);
-            Assert.Equal(new[] { money(100), money(50), money(-10), money(6), money(146) }, totals(mDetails2));
+            Assert.Equal(new[] { money(100), money(50), money(-10), money(6), money(140) }, totals(mDetails2));
         }
 
         [Fact]
