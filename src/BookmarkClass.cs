@@ -31,7 +31,7 @@ namespace DorraVan
                     case "Details":
 
                         decimal gross = 0;
-                        decimal net = 0;
+                        decimal totalTax = 0;
                         decimal TaxValue = 0;
 
                         lBookMark.Select();
@@ -67,18 +67,18 @@ namespace DorraVan
                             pWordApp.Selection.MoveRight(ref oUnits, ref oCount, ref oMove1);
 
                             gross += lProduct.PriceIncl;
-                            net += TaxValue;
+                            totalTax += TaxValue;
                         }
 
 
                         //Totals
-                        net = net + pDeliveryTaxAmount - pDiscountTaxAmount;
+                        totalTax = totalTax + pDeliveryTaxAmount - pDiscountTaxAmount;
                         gross = gross + pDeliveryAmount - pDiscountAmount;
 
                         for (int i = 0; i < 13; i++)
                             pWordApp.Selection.MoveRight(ref oUnits, ref oCount, ref oMove1);
 
-                        pWordApp.Selection.InsertAfter((gross - net).ToString(SdlCache.ActiveVenueCurrencySymbol + "##,###0.00"));
+                        pWordApp.Selection.InsertAfter((gross - totalTax).ToString(SdlCache.ActiveVenueCurrencySymbol + "##,###0.00"));
 
 
                         for (int i = 0; i < 4; i++)
@@ -96,7 +96,7 @@ namespace DorraVan
                         for (int i = 0; i < 4; i++)
                             pWordApp.Selection.MoveRight(ref oUnits, ref oCount, ref oMove1);
 
-                        pWordApp.Selection.InsertAfter(net.ToString(SdlCache.ActiveVenueCurrencySymbol + "##,###0.00"));
+                        pWordApp.Selection.InsertAfter(totalTax.ToString(SdlCache.ActiveVenueCurrencySymbol + "##,###0.00"));
 
 
                         for (int i = 0; i < 4; i++)
