@@ -110,12 +110,12 @@ namespace DorraVan
                     case "Details2":
                         decimal lTaxAmount = 0;
                         decimal lTotal = 0;
-                        decimal lPriceIncl = 0;
+                        decimal lLineTax = 0;
                         lBookMark.Select();
 
                         foreach (PurchaseOrderDetailsStruct lProduct in pProductDetailsList)
                         {
-                            int lMeasurementID = SdlCache.Products.Find(PP => PP.ProductID == lProduct.ProductID).MeasurementID;
+                            int lMeasurementID = SdlCache.Products.Find(P => P.ProductID == lProduct.ProductID).MeasurementID;
                             string measurement = "";
                             switch (SdlCache.GetProductMeasurementType(lProduct.ProductID))
                             {
@@ -139,9 +139,9 @@ namespace DorraVan
                             }
 
                             lPriceExcl = removeTax(pTaxPercentage, lProduct.PriceIncl);
-                            decimal lreductionValue = Convert.ToDecimal(lPriceExcl.ToString("0.00"));
+                            decimal lRoundedPriceExcl = Convert.ToDecimal(lPriceExcl.ToString("0.00"));
 
-                            lPriceIncl = lProduct.ExcludeTax == true ? 0 : lProduct.PriceIncl - lreductionValue;
+                            lLineTax = lProduct.ExcludeTax == true ? 0 : lProduct.PriceIncl - lRoundedPriceExcl;
 
 
                             pWordApp.Selection.InsertAfter(SdlCache.GetProductName(lProduct.ProductID));
@@ -156,17 +156,17 @@ namespace DorraVan
                             pWordApp.Selection.InsertAfter(lProduct.PriceIncl.ToString(SdlCache.ActiveVenueCurrencySymbol + "##,###0.00"));
                             pWordApp.Selection.MoveRight(ref oUnits, ref oCount, ref oMove1);
 
-                            pWordApp.Selection.InsertAfter(lPriceIncl.ToString(SdlCache.ActiveVenueCurrencySymbol + "##,###0.00"));
+                            pWordApp.Selection.InsertAfter(lLineTax.ToString(SdlCache.ActiveVenueCurrencySymbol + "##,###0.00"));
 
                             pWordApp.Selection.MoveRight(ref oUnits, ref oCount, ref oMove1);
 
-                            pWordApp.Selection.InsertAfter((lProduct.PriceIncl - lPriceIncl).ToString(SdlCache.ActiveVenueCurrencySymbol + "##,###0.00"));
+                            pWordApp.Selection.InsertAfter((lProduct.PriceIncl - lLineTax).ToString(SdlCache.ActiveVenueCurrencySymbol + "##,###0.00"));
 
                             pWordApp.Selection.InsertRowsBelow(ref oMissing);
                             pWordApp.Selection.MoveRight(ref oUnits, ref oCount, ref oMove1);
 
-                            lTotal += lProduct.PriceIncl - lPriceIncl;
-                            lTaxAmount += lPriceIncl;
+                            lTotal += lProduct.PriceIncl - lLineTax;
+                            lTaxAmount += lLineTax;
                         }
 
                         lTaxAmount += pDeliveryTaxAmount - pDiscountTaxAmount;
