@@ -16,7 +16,7 @@ namespace DorraVan
         public Microsoft.Office.Interop.Word.Application LoadPurchaseOrderBookMarks(Microsoft.Office.Interop.Word.Application pWordApp, List<PurchaseOrderDetailsStruct> pProductDetailsList, decimal pTaxPercentage, decimal pDeliveryTaxAmount, decimal pDiscountTaxAmount, decimal pDiscountAmount, decimal pDeliveryAmount, string pOrderNo)
         {
             object oCount = 1;
-            object oMissing = 1;
+            object oNumRows = 1;
             object oUnits = Microsoft.Office.Interop.Word.WdUnits.wdCell;
             object oMove1 = Microsoft.Office.Interop.Word.WdMovementType.wdMove;
             decimal lPriceExcl = 0;
@@ -55,7 +55,7 @@ namespace DorraVan
 
                             if (lProduct.Remarks != string.Empty)
                             {
-                                pWordApp.Selection.InsertRowsBelow(ref oMissing);
+                                pWordApp.Selection.InsertRowsBelow(ref oNumRows);
                                 pWordApp.Selection.MoveRight(ref oUnits, ref oCount, ref oMove1);
                                 pWordApp.Selection.MoveRight(ref oUnits, ref oCount, ref oMove1);
                                 pWordApp.Selection.InsertAfter(" ** " + lProduct.Remarks);
@@ -63,7 +63,7 @@ namespace DorraVan
                             }
 
 
-                            pWordApp.Selection.InsertRowsBelow(ref oMissing);
+                            pWordApp.Selection.InsertRowsBelow(ref oNumRows);
                             pWordApp.Selection.MoveRight(ref oUnits, ref oCount, ref oMove1);
 
                             gross += lProduct.PriceIncl;
@@ -162,7 +162,7 @@ namespace DorraVan
 
                             pWordApp.Selection.InsertAfter((lProduct.PriceIncl - lLineTax).ToString(SdlCache.ActiveVenueCurrencySymbol + "##,###0.00"));
 
-                            pWordApp.Selection.InsertRowsBelow(ref oMissing);
+                            pWordApp.Selection.InsertRowsBelow(ref oNumRows);
                             pWordApp.Selection.MoveRight(ref oUnits, ref oCount, ref oMove1);
 
                             lTotal += lProduct.PriceIncl - lLineTax;
