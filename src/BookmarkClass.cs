@@ -38,7 +38,7 @@ namespace DorraVan
 
                         foreach (PurchaseOrderDetailsStruct lProduct in pProductDetailsList)
                         {
-                            TaxValue = lProduct.ExcludeTax == true ? 0 : lProduct.PriceIncl - (lProduct.PriceIncl / (1 + (pTaxPercentage / 100)));
+                            TaxValue = lProduct.ExcludeTax ? 0 : lProduct.PriceIncl - (lProduct.PriceIncl / (1 + (pTaxPercentage / 100)));
 
                             pWordApp.Selection.InsertAfter(SdlCache.GetProductName(lProduct.ProductID));
                             pWordApp.Selection.MoveRight(ref oUnits, ref oCount, ref oMove1);
@@ -102,7 +102,7 @@ namespace DorraVan
                         for (int i = 0; i < 4; i++)
                             pWordApp.Selection.MoveRight(ref oUnits, ref oCount, ref oMove1);
 
-                        pWordApp.Selection.InsertAfter((gross).ToString(SdlCache.ActiveVenueCurrencySymbol + "##,###0.00"));
+                        pWordApp.Selection.InsertAfter(gross.ToString(SdlCache.ActiveVenueCurrencySymbol + "##,###0.00"));
 
 
 
@@ -141,7 +141,7 @@ namespace DorraVan
                             lPriceExcl = removeTax(pTaxPercentage, lProduct.PriceIncl);
                             decimal lRoundedPriceExcl = Convert.ToDecimal(lPriceExcl.ToString("0.00"));
 
-                            lLineTax = lProduct.ExcludeTax == true ? 0 : lProduct.PriceIncl - lRoundedPriceExcl;
+                            lLineTax = lProduct.ExcludeTax ? 0 : lProduct.PriceIncl - lRoundedPriceExcl;
 
 
                             pWordApp.Selection.InsertAfter(SdlCache.GetProductName(lProduct.ProductID));
@@ -150,7 +150,7 @@ namespace DorraVan
                             pWordApp.Selection.InsertAfter(lProduct.UnitsOrdered.ToString());
                             pWordApp.Selection.MoveRight(ref oUnits, ref oCount, ref oMove1);
 
-                            pWordApp.Selection.InsertAfter(measurement.ToString());
+                            pWordApp.Selection.InsertAfter(measurement);
                             pWordApp.Selection.MoveRight(ref oUnits, ref oCount, ref oMove1);
 
                             pWordApp.Selection.InsertAfter(lProduct.PriceIncl.ToString(SdlCache.ActiveVenueCurrencySymbol + "##,###0.00"));
